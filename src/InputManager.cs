@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class InputManager : MonoBehaviour {
+	
+	private Button p1Button;
+	private Button p2Button;
+	
+	private Camera guiCamera;
+	private LayerMask mask;
+
+	// Use this for initialization
+	void Start () {
+		p1Button = GameObject.Find("P1Button").GetComponent<Button>();
+		p2Button = GameObject.Find("P2Button").GetComponent<Button>();
+		guiCamera = GameObject.Find("GUICamera").GetComponent<Camera>();
+		mask = 1 << 10;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		bool p1Touch = false;
+		bool p2Touch = false;
+		
+		int i=0;
+		int n=Input.touchCount;
+		while (i < n) {
+			Touch touch = Input.GetTouch(i);
+			
+			Ray ray = guiCamera.ScreenPointToRay(touch.position);
+			RaycastHit hit = new RaycastHit();
+			if (Physics.Raycast (ray, out hit, Mathf.Infinity, mask)) {
+				if (hit.transform.name == "P1Button") {
+					if (touch.phase != TouchPhase.Canceled) {
+						p1Touch = true;
+						p1Button.push(true);;
+					}
+				}
+				
+				if (hit.transform.name == "P2Button") {
+					if (touch.phase != TouchPhase.Canceled) {
+						p2Touch = true;
+						p2Button.push(true);
+					}
+				}
+				
+			}
+			i++;
+		}
+		
+		if (Input.GetKey(KeyCode.W)) {
+			p1Button.push(true);
+		}
+		
+		if (Input.GetKeyUp(KeyCode.W)) {
+			p1Button.push(false);
+		}
+		
+		if (Input.GetKey(KeyCode.UpArrow)) {
+			p2Button.push(true);
+		}
+		
+		if (Input.GetKeyUp(KeyCode.UpArrow)) {
+			p2Button.push(false);
+		}
+		
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Intro : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Game.isIntro = true;
+		
+		Vector3 gra = new Vector3 (0,Game.gravity,Physics.gravity.z);
+		Physics.gravity = gra;
+		Game.over = false;
+		Time.timeScale = Game.timeScale;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * An empty component whose Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class RandomColor : MonoBehaviour {
+	
+	void Start () {
+		
+	}
+	
+	
+	void Update () {
+		
+	}
+}

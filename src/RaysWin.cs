@@ -1,0 +1,26 @@
+/*
+ * Rotates while the parent's renderer is enabled and deactivates itself otherwise, using a step
+ * fixed from the first frame's deltaTime.
+ */
+using UnityEngine;
+
+public class RaysWin : MonoBehaviour {
+	
+	Transform t;
+	float speed;
+	
+	void Start () {
+		t = transform;
+		speed = -4*Time.deltaTime;
+	}
+	
+	void Update () {
+		if (t.parent.renderer.enabled) {
+			t.gameObject.SetActive(true);
+			t.Rotate(0, 0, speed);
+		}
+		else {
+			t.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,28 @@
+/*
+ * When the object enters the trigger named Edge, it moves to the other side by mirroring local x
+ * and adding adder; for example, x of 20 becomes -10.
+ */
+using UnityEngine;
+
+public class Warp : MonoBehaviour {
+
+	Transform t;
+	float adder = 10;
+	
+	void Start () {
+		t = transform;
+	}
+	
+	void Update () {
+		
+	}
+	
+	void OnTriggerEnter (Collider col) {
+		if (col.transform.name == "Edge") {
+			if (t.localPosition.x < 0) {
+				adder *= -1;
+			}
+			t.localPosition = new Vector3(-t.localPosition.x+adder, t.localPosition.y, t.localPosition.z);
+		}
+	}
+}
