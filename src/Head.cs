@@ -154,7 +154,7 @@ public class Head : MonoBehaviour {
 	}
 	
 	void OnDisable () {
-		extra.animation.Play("ExtraHide");
+		if (extra) extra.animation.Play("ExtraHide");
 	}
 	
 	IEnumerator fillStar(int sco, string sN){
