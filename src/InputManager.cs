@@ -7,6 +7,8 @@ public class InputManager : MonoBehaviour {
 	
 	private Camera guiCamera;
 	private LayerMask mask;
+	private bool p1Touched;
+	private bool p2Touched;
 
 	// Use this for initialization
 	void Start () {
@@ -47,6 +49,16 @@ public class InputManager : MonoBehaviour {
 			}
 			i++;
 		}
+		
+		// A button whose touch has ended is let go, as a released key lets it go.
+		if (p1Touched && !p1Touch && !Input.GetKey(KeyCode.W)) {
+			p1Button.push(false);
+		}
+		if (p2Touched && !p2Touch && !Input.GetKey(KeyCode.UpArrow)) {
+			p2Button.push(false);
+		}
+		p1Touched = p1Touch;
+		p2Touched = p2Touch;
 		
 		if (Input.GetKey(KeyCode.W)) {
 			p1Button.push(true);

@@ -155,7 +155,7 @@ public class Menu : MonoBehaviour {
 			PlayerPrefs.SetInt("playedBeforeV102",1);
 		}
 		if(PlayerPrefs.GetInt("playedBeforeV102x") != 1) {
-			PlayerPrefs.SetInt("nosfx",0);
+			PlayerPrefs.SetInt("sfxOff",0);
 			PlayerPrefs.SetInt("playedBeforeV102x",1);
 		}
 		

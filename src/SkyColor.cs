@@ -68,6 +68,6 @@ public class SkyColor : MonoBehaviour {
 	}
 	
 	void Update () {
-		
+		doColorChange();
 	}
 }

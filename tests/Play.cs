@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,8 +25,21 @@ public static class Play {
 
 	public static string more(params string[] commands) => run(null, commands);
 
-	// From the splash to a round under way with gravity back on, both buttons held (W and UpArrow in two-player mode).
-	public static string match(string startKey = "Alpha2") => run("Splash", "wait 1", "tap " + startKey, "press W", "press UpArrow", "wait 2");
+	// From the splash (through the options, pushing each named switch) to a round under way with gravity
+	// back on, both buttons held (W and UpArrow).
+	public static string match(string startKey = "Alpha2", params string[] options) {
+		string[] pushes = options.Select(o => "send " + o + " push").ToArray();
+		string[] set = options.Length == 0 ? pushes : pushes.Prepend("send Main Camera showOptions").Append("send Main Camera hideOptions").ToArray();
+		return run("Splash", set.Prepend("wait 1").Concat(new[] { "wait 0.5", "tap " + startKey, "press W", "press UpArrow", "wait 2" }).ToArray());
+	}
 
+	// The fighter's head lands on the ground of whichever level is active (Ice1 on the ice level), then the slow motion runs out.
+	public static string knockOut(string fighter) => more("collide " + fighter + "/Head " + (GameObject.Find("Ice1") ? "Ice1" : "Ground") + " 20", "wait 3");
+
+	public static bool printed(string output, string line) => output.Split(Environment.NewLine).Contains(line);
+	public static JointLimits limits(string path) => get<HingeJoint>(path).limits;
+	public static float alpha(string path) => get<tk2dSprite>(path).color.a;
+	public static string sprite(string path) => get<tk2dSprite>(path).GetCurrentSpriteDef().name;
+	public static bool shown(string path) => get<Renderer>(path).enabled;
 	public static T get<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
 }
