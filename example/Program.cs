@@ -218,7 +218,7 @@ public static class Program {
 		sprite("Ray1", rays, "blank");
 		sprite("Ray2", rays, "blank");
 		GameObject clouds = obj("Clouds", null);
-		for (int i = 1; i <= 2; i++) sprite("Shadow", sprite("Cloud" + i, clouds, "blank", typeof(Cloud), typeof(Warp), typeof(Collider)).at(10 * i - 15, 20), "blank");
+		for (int i = 1; i <= 2; i++) sprite("Shadow", sprite("Cloud" + i, clouds, "blank", typeof(Cloud), typeof(Warp), typeof(Collider)).at(20 * i - 35, 20), "blank");
 		obj("Edge", null, typeof(Collider)).at(-30, 20);
 		obj("Edge", null, typeof(Collider)).at(30, 20);
 
