@@ -297,7 +297,7 @@ public class JobTests {
 		more("press UpArrow", "wait 2");
 		Assert.True(alpha("BlackShade") <= 0);
 		for (int i = 0; i < 4; i++) knockOut("P1");
-		more("collide P1/Head " + (GameObject.Find("Ice1") ? "Ice1" : "Ground") + " 20");
+		knockOut("P1", 0);
 		float most = 0;
 		for (int i = 0; i < 240; i++) {
 			more("wait 0");

@@ -34,7 +34,7 @@ public static class Play {
 	}
 
 	// The fighter's head lands on the ground of whichever level is active (Ice1 on the ice level), then the slow motion runs out.
-	public static string knockOut(string fighter) => more("collide " + fighter + "/Head " + (GameObject.Find("Ice1") ? "Ice1" : "Ground") + " 20", "wait 3");
+	public static string knockOut(string fighter, float wait = 3) => more("collide " + fighter + "/Head " + (GameObject.Find("Ice1") ? "Ice1" : "Ground") + " 20", "wait " + wait);
 
 	public static bool printed(string output, string line) => output.Split(Environment.NewLine).Contains(line);
 	public static JointLimits limits(string path) => get<HingeJoint>(path).limits;

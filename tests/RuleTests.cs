@@ -57,7 +57,7 @@ public class RuleTests {
 	[InlineData("Alpha1", "P2 P2 P2 P2 P2", "BlackWins", true)]
 	public void Menu_TheFifthStarEndsTheMatch(string startKey, string losers, string banner, bool flawless) {
 		match(startKey);
-		string s = string.Concat(losers.Split(' ').Select(knockOut));
+		string s = string.Concat(losers.Split(" ").Select(l => knockOut(l)));
 		Assert.True(shown(banner));
 		Assert.Equal(banner == "RedWins", printed(s, "particles Confetti1 play"));
 		Assert.Equal(flawless, shown("Flawless"));

@@ -20,12 +20,12 @@ namespace UnityEngine {
 	public class Animation : Component {
 		public WrapMode wrapMode;
 		public AnimationClip clip;
-		public bool isPlaying;
+		bool playing;
 		public void Play() => Play(clip ? clip.name : "default");
-		public void Play(string clipName) { isPlaying = true; Host.print("animation " + Host.path(gameObject) + " " + clipName); }
+		public void Play(string clipName) { playing = true; Host.print("animation " + Host.path(gameObject) + " " + clipName); }
 		public void Play(string clipName, PlayMode mode) => Play(clipName);
 		public void CrossFade(string clipName) => Play(clipName);
-		public void Stop() { if (isPlaying) Host.print("animation " + Host.path(gameObject) + " stopped"); isPlaying = false; }
+		public void Stop() { if (playing) Host.print("animation " + Host.path(gameObject) + " stopped"); playing = false; }
 	}
 
 	// A box around the object's position; physics contacts come from the host.
@@ -83,10 +83,10 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public bool enableEmission = true, isPlaying;
+		public bool enableEmission = true;
 		public float startRotation, startSize, startLifetime;
-		public void Play() { isPlaying = true; Host.print("particles " + Host.path(gameObject) + " play"); }
-		public void Stop() => isPlaying = false;
+		public void Play() => Host.print("particles " + Host.path(gameObject) + " play");
+		public void Stop() { }
 		public void Emit(int count) => Host.print("particles " + Host.path(gameObject) + " emit " + count);
 	}
 }
