@@ -83,9 +83,7 @@ namespace UnityEngine {
 
 		// A fresh start: no scene, assets, prefs, keys or routines; Random seeded with seed.
 		public static void reset(int seed) {
-			foreach (GameObject g in GameObject.roots.ToList()) foreach (GameObject x in tree(g, false)) x.dead = true;
-			GameObject.roots.Clear();
-			routines.Clear();
+			clear();
 			scenes.Clear();
 			assets.Clear();
 			PlayerPrefs.values.Clear();
@@ -125,14 +123,18 @@ namespace UnityEngine {
 		static void load() {
 			string name = pending;
 			pending = null;
-			foreach (GameObject g in GameObject.roots.ToList()) foreach (GameObject x in tree(g, false)) x.dead = true;
-			GameObject.roots.Clear();
-			routines.Clear();
+			clear();
 			loading = true;
 			scenes[name]();
 			loading = false;
 			print("scene " + name + " loaded");
 			foreach (GameObject g in GameObject.roots.ToList()) awaken(g);
+		}
+
+		static void clear() {
+			foreach (GameObject g in GameObject.roots.ToList()) foreach (GameObject x in tree(g, false)) x.dead = true;
+			GameObject.roots.Clear();
+			routines.Clear();
 		}
 
 		internal static void resume(Routine r) {
@@ -179,7 +181,7 @@ namespace UnityEngine {
 			foreach (Transform k in g.transform.kids.ToList()) foreach (GameObject x in tree(k.gameObject, activeOnly)) yield return x;
 		}
 
-		public static IEnumerable<GameObject> active() => GameObject.roots.ToList().SelectMany(r => tree(r, true));
+		internal static IEnumerable<GameObject> active() => GameObject.roots.ToList().SelectMany(r => tree(r, true));
 
 		public static string path(GameObject g) => g.transform.parent is null ? g.name : path(g.transform.parent.gameObject) + "/" + g.name;
 
