@@ -45,7 +45,7 @@ public static class Program {
 		try {
 			switch (w[0]) {
 			case "press": Input.held.Add(Enum.Parse<KeyCode>(w[1])); break;
-			case "release": if (Input.held.Remove(Enum.Parse<KeyCode>(w[1]))) Input.released.Add(Enum.Parse<KeyCode>(w[1])); break;
+			case "release": KeyCode key = Enum.Parse<KeyCode>(w[1]); if (Input.held.Remove(key)) Input.released.Add(key); break;
 			case "tap": command("press " + w[1]); command("release " + w[1]); return;
 			case "touch": Input.touches.Add(new Touch { position = new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase = TouchPhase.Began }); break;
 			case "lift": Input.touches = Input.touches.Select(t => new Touch { position = t.position, phase = TouchPhase.Ended }).ToList(); break;
