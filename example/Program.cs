@@ -77,8 +77,9 @@ public static class Program {
 			r.velocity = new Vector3(0, -speed.Value, 0);
 			Host.frame();
 		}
-		a.SendMessage("OnCollisionEnter", new Collision { transform = b.transform, contacts = new[] { new ContactPoint { point = a.transform.position } } });
-		b.SendMessage("OnCollisionEnter", new Collision { transform = a.transform, contacts = new[] { new ContactPoint { point = a.transform.position } } });
+		ContactPoint[] at = { new ContactPoint { point = a.transform.position } };
+		a.SendMessage("OnCollisionEnter", new Collision { transform = b.transform, contacts = at });
+		b.SendMessage("OnCollisionEnter", new Collision { transform = a.transform, contacts = at });
 	}
 
 	static void trigger(GameObject a, GameObject b) {
