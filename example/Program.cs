@@ -263,7 +263,7 @@ public static class Program {
 			obj("WinStar", g);
 			obj("Sprite", obj("Menu", g));
 		}
-		obj("Ray", obj("WinRays", null, typeof(Renderer)), typeof(RaysWin));
+		sprite("Ray", obj("WinRays", null, typeof(Renderer)), "blank", typeof(RaysWin));
 		obj("Confetti1", null, typeof(ParticleSystem));
 		obj("Confetti2", null, typeof(ParticleSystem));
 

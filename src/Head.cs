@@ -331,7 +331,7 @@ public class Head : MonoBehaviour {
 			}
 			AudioManager.PlaySoundVoiceDelayed(randomCommentator, 0.2f);
 			
-			float vol = Mathf.Min(finalDam / 70 + 0.5f, 1.0f);
+			float vol = Mathf.Min(finalDam / 70f + 0.5f, 1.0f);
 			AudioManager.PlaySoundRandomPitchWithVolume(8, 0.1f ,vol);
 			
 			

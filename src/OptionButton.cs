@@ -24,11 +24,11 @@ public class OptionButton : MonoBehaviour {
 	private void updateVisuals() {
 		if(myName == "SFX") {
             if(PlayerPrefs.GetInt("sfxOff") == 1) {
-				onSprite.animation.Play();
+				offSprite.animation.Play();
 				onSprite.renderer.enabled = false;
 				offSprite.renderer.enabled = true;
 			} else {
-				offSprite.animation.Play();
+				onSprite.animation.Play();
 				onSprite.renderer.enabled = true;
 				offSprite.renderer.enabled = false;
 			}

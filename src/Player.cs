@@ -155,7 +155,7 @@ public class Player : MonoBehaviour {
 		if (angle > 180) {
 			angle = angle - 360;
 		}
-		if (angle < 0) {
+		if (angle < -180) {
 			angle = angle + 360;
 		} 
 		// Pins TorsoLo at the negative of TorsoHi's local angle; for example, 30 degrees gives

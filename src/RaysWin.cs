@@ -1,5 +1,5 @@
 /*
- * Rotates while the parent's renderer is enabled and deactivates itself otherwise, using a step
+ * Rotates while the parent's renderer is enabled and hides itself otherwise, using a step
  * fixed from the first frame's deltaTime.
  */
 using UnityEngine;
@@ -16,11 +16,11 @@ public class RaysWin : MonoBehaviour {
 	
 	void Update () {
 		if (t.parent.renderer.enabled) {
-			t.gameObject.SetActive(true);
+			t.renderer.enabled = true;
 			t.Rotate(0, 0, speed);
 		}
 		else {
-			t.gameObject.SetActive(false);
+			t.renderer.enabled = false;
 		}
 	}
 }

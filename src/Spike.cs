@@ -21,12 +21,13 @@ public class Spike : MonoBehaviour {
 		if (!Game.over) {
 			// A P2 part scores for P1 and the reverse. Contact from anything else scores nothing
 			// but still ends the round and plays a random sound from 5 to 7.
-			if (col.transform.parent.name == "P2") {
+			string parName = col.transform.parent ? col.transform.parent.name : "";
+			if (parName == "P2") {
 				Game.p1WonRound = true;
 				Game.p1Score++;
 				p1Score.updateScore(true);
 			}
-			else if (col.transform.parent.name == "P1") {
+			else if (parName == "P1") {
 				Game.p1WonRound = false;
 				Game.p2Score++;
 				p2Score.updateScore(true);

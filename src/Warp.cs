@@ -1,6 +1,6 @@
 /*
  * When the object enters the trigger named Edge, it moves to the other side by mirroring local x
- * and adding adder; for example, x of 20 becomes -10.
+ * and adding adder toward the middle; for example, x of 20 becomes -10 and x of -20 becomes 10.
  */
 using UnityEngine;
 
@@ -19,10 +19,11 @@ public class Warp : MonoBehaviour {
 	
 	void OnTriggerEnter (Collider col) {
 		if (col.transform.name == "Edge") {
+			float add = adder;
 			if (t.localPosition.x < 0) {
-				adder *= -1;
+				add = -adder;
 			}
-			t.localPosition = new Vector3(-t.localPosition.x+adder, t.localPosition.y, t.localPosition.z);
+			t.localPosition = new Vector3(-t.localPosition.x+add, t.localPosition.y, t.localPosition.z);
 		}
 	}
 }

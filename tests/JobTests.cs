@@ -107,6 +107,12 @@ public class JobTests {
 		Assert.Contains("animation GameGUI/Stars HideStars", s);
 		Assert.Contains("animation GameGUI/Buttons HideButtons", s);
 		Assert.DoesNotContain("made Players(Clone)", s);
+		get<Renderer>("WinRays").enabled = false;
+		Assert.Contains("hidden WinRays/Ray", more("wait 0"));
+		get<Renderer>("WinRays").enabled = true;
+		float turn = GameObject.Find("WinRays/Ray").transform.localRotation.eulerAngles.z;
+		Assert.Contains("shown WinRays/Ray", more("wait 0"));
+		Assert.NotEqual(turn, GameObject.Find("WinRays/Ray").transform.localRotation.eulerAngles.z);
 	}
 
 	[Fact]
@@ -281,9 +287,11 @@ public class JobTests {
 		Assert.InRange(GameObject.Find("Level1/Stone").transform.localPosition.z, 0.00001f, 0.001f);
 		Assert.Equal(Vector3.zero, GameObject.Find("Level1/Floor").transform.position);
 		Transform cloud = GameObject.Find("Clouds/Cloud1").transform;
-		float x = cloud.localPosition.x;
-		more("trigger Clouds/Cloud1 Edge");
-		Assert.Equal(-x + (x < 0 ? -10 : 10), cloud.localPosition.x, 0);
+		for (int i = 0; i < 2; i++) {
+			float x = cloud.localPosition.x;
+			more("trigger Clouds/Cloud1 Edge");
+			Assert.Equal(-x + (x < 0 ? -10 : 10), cloud.localPosition.x, 0);
+		}
 	}
 
 	[Fact]

@@ -66,8 +66,20 @@ public class RuleTests {
 	}
 
 	[Theory]
+	[InlineData(30, -30)]
+	[InlineData(-10, 10)]
+	public void Player_TorsoLoIsPinnedAgainstTorsoHisAngle(float tilt, float pinned) {
+		match();
+		GameObject.Find("P1/TorsoHi").transform.Rotate(0, 0, tilt);
+		more("wait 0");
+		Assert.Equal(pinned, limits("P1/TorsoLo").min, 3);
+		Assert.Equal(pinned, limits("P1/TorsoLo").max, 3);
+	}
+
+	[Theory]
 	[InlineData("P2/LegLo", 1, 0)]
 	[InlineData("Ground", 0, 0)]
+	[InlineData("Edge", 0, 0)]
 	public void Spike_ScoresForTheOtherFighterOrNobody(string other, int p1Score, int p2Score) {
 		match();
 		more("collide Spike " + other);
