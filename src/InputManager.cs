@@ -35,7 +35,7 @@ public class InputManager : MonoBehaviour {
 				if (hit.transform.name == "P1Button") {
 					if (touch.phase != TouchPhase.Canceled) {
 						p1Touch = true;
-						p1Button.push(true);;
+						p1Button.push(true);
 					}
 				}
 				

@@ -36,7 +36,7 @@ public class SkyColor : MonoBehaviour {
 	/// </summary>
 	public static void changeColor (bool dark) {
 		if (dark) {
-			c = new Color(1,0.85f,0.45f,1); c2 = c2 = new Color(1f,0.9f,0.6f,1f);;
+			c = new Color(1,0.85f,0.45f,1); c2 = new Color(1f,0.9f,0.6f,1f);
 		}
 		else {
 			c = new Color(1,1,1,1); c2 = new Color(1,1,1,1);
