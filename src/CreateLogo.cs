@@ -20,7 +20,7 @@ public class CreateLogo : MonoBehaviour {
 	
 	public static void respawn(){
 		Destroy(logo);
-		logoPrefab = ((GameObject)Resources.Load("Logo"));
+		logoPrefab = (GameObject)Resources.Load("Logo");
 		logo = (GameObject)Instantiate(logoPrefab, new Vector3(0, 16, -5), Quaternion.identity);
 	}
 	

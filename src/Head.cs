@@ -78,7 +78,7 @@ public class Head : MonoBehaviour {
 		
 		starArray = new Transform[5];
 		
-		if (!(Game.isIntro)) {
+		if (!Game.isIntro) {
 			if (PlayerPrefs.GetInt("endless") != 1) {
 				if (myParName == "P2") {
 					Transform stars = GameObject.Find("P1Stars").transform;
@@ -165,16 +165,16 @@ public class Head : MonoBehaviour {
 		
 		yield return new WaitForSeconds(waitTime);
 		
-		tk2dSprite mySprite = starArray[(myScore-1)].GetComponent<tk2dSprite>();
+		tk2dSprite mySprite = starArray[myScore-1].GetComponent<tk2dSprite>();
 		mySprite.spriteId = mySprite.GetSpriteIdByName(mySpriteName);
-		starArray[(myScore-1)].animation.Play();
+		starArray[myScore-1].animation.Play();
 		
-		starArray[(myScore-1)].position = new Vector3(starArray[(myScore-1)].position.x, starArray[(myScore-1)].position.y, myScore*-0.05f);
+		starArray[myScore-1].position = new Vector3(starArray[myScore-1].position.x, starArray[myScore-1].position.y, myScore*-0.05f);
 		
 	}
 	
 	void doCollision (Collision col) {
-		if ((!(Game.over)) && (col.transform.tag=="Ground")) {
+		if (!Game.over && col.transform.tag=="Ground") {
 			wind.animation.Play("WindInstaHide");
 			
 			if (myParName=="P2") {
@@ -198,7 +198,7 @@ public class Head : MonoBehaviour {
 				thisScore = Game.p2Score;
 				thisSpriteName = "scorestar2";
 				
-				if (!(Game.isIntro)) {
+				if (!Game.isIntro) {
 					if (Game.isIphone5){
 						scoreBlue.animation.Play("RightScores5");
 					}else{
@@ -216,7 +216,7 @@ public class Head : MonoBehaviour {
 					thisScore = Game.p1Score;
 					thisSpriteName = "scorestar3";
 					
-					if (!(Game.isIntro)) {
+					if (!Game.isIntro) {
 						if (Game.isIphone5){
 							scoreBlack.animation.Play("LeftScores5");
 						}else{
@@ -230,7 +230,7 @@ public class Head : MonoBehaviour {
 					thisScore = Game.p1Score;
 					thisSpriteName = "scorestar1";
 					
-					if (!(Game.isIntro)) {
+					if (!Game.isIntro) {
 						if (Game.isIphone5){
 							scoreRed.animation.Play("LeftScores5");
 						}else{
@@ -248,7 +248,7 @@ public class Head : MonoBehaviour {
 				
 			}
 			
-			if ((!(Game.isIntro)) && (PlayerPrefs.GetInt("endless") != 1)) {
+			if (!Game.isIntro && PlayerPrefs.GetInt("endless") != 1) {
 				StartCoroutine(fillStar(thisScore, thisSpriteName));
 			}
 			
@@ -264,7 +264,7 @@ public class Head : MonoBehaviour {
 			damaText.text = "POWER: " + finalDam;
 			damaText.Commit();
 			
-			if (!(myParName == "P2") || !(Game.isSinglePlayer)) {
+			if (myParName != "P2" || !Game.isSinglePlayer) {
 				kong.report("MaxPower", finalDam);
 			}
 			
@@ -295,7 +295,7 @@ public class Head : MonoBehaviour {
 				preUsed = prefixArray[21];
 			}
 			
-			if ((Random.value < 0.01f) && (finalDam < 2000)) {
+			if (Random.value < 0.01f && finalDam < 2000) {
 				preUsed = "FINNISH";
 			}
 			

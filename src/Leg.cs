@@ -24,7 +24,7 @@ public class Leg : MonoBehaviour {
 		
 		string pName = col.transform.name;
 
-		if ((pName != "Ice1") && (!(Game.isLowend))) {
+		if (pName != "Ice1" && !Game.isLowend) {
 			
 			float tempRot = Random.Range(0, 360);
 			float tempSiz = Random.Range(0.6f, 1f);
