@@ -33,9 +33,7 @@ public class Cloud : MonoBehaviour {
 			}
 			t.Translate(Vector3.right*(windSpeedMod*sizeSpeedFactor)*Time.deltaTime);
 			
-			float pos;
-			pos = 2;
-			posMod = Mathf.Lerp(posMod, pos, 10*Time.deltaTime);
+			posMod = Mathf.Lerp(posMod, 2, 10*Time.deltaTime);
 			t.localPosition = new Vector3(t.localPosition.x, camT.position.y/posMod*sizeSpeedFactor + orgY - 13, t.localPosition.z);
 		}
 		

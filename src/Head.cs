@@ -157,11 +157,8 @@ public class Head : MonoBehaviour {
 		if (extra) extra.animation.Play("ExtraHide");
 	}
 	
-	IEnumerator fillStar(int sco, string sN){
+	IEnumerator fillStar(int myScore, string mySpriteName){
 		float waitTime = 0.1f;
-		
-		string mySpriteName = sN;
-		int myScore = sco;
 		
 		yield return new WaitForSeconds(waitTime);
 		

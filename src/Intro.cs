@@ -6,8 +6,7 @@ public class Intro : MonoBehaviour {
 	void Start () {
 		Game.isIntro = true;
 		
-		Vector3 gra = new Vector3 (0,Game.gravity,Physics.gravity.z);
-		Physics.gravity = gra;
+		Physics.gravity = new Vector3 (0,Game.gravity,Physics.gravity.z);
 		Game.over = false;
 		Time.timeScale = Game.timeScale;
 	}

@@ -236,8 +236,7 @@ public class Player : MonoBehaviour {
 				if (!isSloMo) {
 					// Once slow motion has ended, the dead fighter sets the global gravity y to
 					// -20, which affects every rigidbody.
-					Vector3 newG = new Vector3(Physics.gravity.x, -20f, Physics.gravity.z);
-					Physics.gravity = newG;
+					Physics.gravity = new Vector3(Physics.gravity.x, -20f, Physics.gravity.z);
 				}
 				if (bulletTimeCounter > 0) {
 					if (isSloMo) {
