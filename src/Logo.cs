@@ -19,30 +19,30 @@ public class Logo : MonoBehaviour {
 		legHi2 = transform.FindChild("Right").FindChild("LegHi").GetComponent<HingeJoint>();
 		legLo2 = transform.FindChild("Right").FindChild("LegLo").GetComponent<HingeJoint>();
 		
-		float someThing = 0.00005f;
+		float delta = 0.00005f;
 		
 		legHiMin = legHi1.limits;
 		legHiMin.min = 20;
-		legHiMin.max = legHiMin.min + someThing;
+		legHiMin.max = legHiMin.min + delta;
 		legHiMin.minBounce = 0;
 		legHiMin.maxBounce = 0.1f;
 		
 		legHiMax = legHi1.limits;
 		legHiMax.min = -45;
-		legHiMax.max = legHiMax.min + someThing;
+		legHiMax.max = legHiMax.min + delta;
 		legHiMax.minBounce = 0;
 		legHiMax.maxBounce = 0.1f;
 		
 		
 		legLoMin = legLo1.limits;
 		legLoMin.min = -80;
-		legLoMin.max = legLoMin.min + someThing;
+		legLoMin.max = legLoMin.min + delta;
 		legLoMin.minBounce = 0;
 		legLoMin.maxBounce = 0.1f;
 		
 		legLoMax = legLo1.limits;
 		legLoMax.min = 50;
-		legLoMax.max = legLoMax.min + someThing;
+		legLoMax.max = legLoMax.min + delta;
 		legLoMax.minBounce = 0;
 		legLoMax.maxBounce = 0.1f;
 	}

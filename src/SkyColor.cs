@@ -45,25 +45,25 @@ public class SkyColor : MonoBehaviour {
 	
 	void doColorChange () {
 		if (Game.isMenu) {
-			float s2s = 10;
+			float speed = 10;
 			foreach (Transform child in rays) {
 				tk2dSprite childSpr = child.GetComponent<tk2dSprite>();
 				// A Lerp factor of 10*deltaTime closes about a sixth of the remaining gap per
 				// frame at 60 fps, which gives an easing curve rather than a fixed duration.
-				childSpr.color = Color.Lerp(childSpr.color, c2, s2s*Time.deltaTime);
+				childSpr.color = Color.Lerp(childSpr.color, c2, speed*Time.deltaTime);
 			}
 			foreach (Transform child in clouds) {
 				tk2dSprite childSpr = child.GetComponent<tk2dSprite>();
 				// Every cloud child needs a Shadow child that has its own sprite.
 				tk2dSprite childSprShadow = child.FindChild("Shadow").GetComponent<tk2dSprite>();
-				childSpr.color = Color.Lerp(childSpr.color, c2, s2s*Time.deltaTime);
-				childSprShadow.color = Color.Lerp(childSprShadow.color, c2, s2s*Time.deltaTime);
+				childSpr.color = Color.Lerp(childSpr.color, c2, speed*Time.deltaTime);
+				childSprShadow.color = Color.Lerp(childSprShadow.color, c2, speed*Time.deltaTime);
 			}
-			sky.color = Color.Lerp (sky.color, c, s2s*Time.deltaTime);
-			bg1a.color = Color.Lerp (bg1a.color, c2, s2s*Time.deltaTime);
-			bg1b.color = Color.Lerp (bg1b.color, c2, s2s*Time.deltaTime);
-			bg2a.color = Color.Lerp (bg2a.color, c2, s2s*Time.deltaTime);
-			bg2b.color = Color.Lerp (bg2b.color, c2, s2s*Time.deltaTime);
+			sky.color = Color.Lerp (sky.color, c, speed*Time.deltaTime);
+			bg1a.color = Color.Lerp (bg1a.color, c2, speed*Time.deltaTime);
+			bg1b.color = Color.Lerp (bg1b.color, c2, speed*Time.deltaTime);
+			bg2a.color = Color.Lerp (bg2a.color, c2, speed*Time.deltaTime);
+			bg2b.color = Color.Lerp (bg2b.color, c2, speed*Time.deltaTime);
 		}
 	}
 	
