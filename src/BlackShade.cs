@@ -36,7 +36,7 @@ public class BlackShade : MonoBehaviour {
 		if(visible && alph < alpha){
 			sprite.color = new Color(1, 1, 1, alph+(alpha*170)/100*Time.deltaTime);
 		}else if(!visible && alph > 0){
-			sprite.color = new Color(1, 1, 1, alph-((170)/100f)*Time.deltaTime);
+			sprite.color = new Color(1, 1, 1, alph-(170/100f)*Time.deltaTime);
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class Cloud : MonoBehaviour {
 		if(!Game.isIpod4){
 			float windSpeedMod;
 			if(PlayerPrefs.GetInt("windOn") == 1){
-				windSpeedMod = 1 + (((1*Mathf.Abs(Game.wind))/4));
+				windSpeedMod = 1 + 1*Mathf.Abs(Game.wind)/4;
 				if(Game.wind < 0) windSpeedMod = -windSpeedMod;
 			}else{
 				windSpeedMod = 1;
